@@ -5,7 +5,6 @@ using System.Threading;
 
 using Advise.JobNotification;
 
-using Fta.Core;
 using Fta.Errors;
 using Fta.JobProcessors;
 using Fta.JobProcessors.Helpers;
@@ -67,8 +66,13 @@ namespace Fta.Core.Tests
             return new Locator { Path = new Uri(path) };
         }
 
-        private static Job CopyJob(long jobId, string sourceFolder, string destination, params string[] names)
+        /// <summary>
+        /// A job copying the named files, written under root/in, into root/out.
+        /// </summary>
+        private static Job CopyJob(long jobId, string root, params string[] names)
         {
+            var sourceFolder = Path.Combine(root, "in");
+            var destination = Path.Combine(root, "out");
             Directory.CreateDirectory(sourceFolder);
             Directory.CreateDirectory(destination);
             var sources = Array.ConvertAll(names, name =>
@@ -86,7 +90,7 @@ namespace Fta.Core.Tests
             var destination = Path.Combine(root, "out");
             var sender = new RecordingSender();
 
-            new JobHandler(sender, new JobProcessorFactory()).AddJob(CopyJob(42, Path.Combine(root, "in"), destination, "a.txt", "b.txt"));
+            new JobHandler(sender, new JobProcessorFactory()).AddJob(CopyJob(42, root, "a.txt", "b.txt"));
 
             Assert.True(sender.Sent.TryTake(out var notification, Timeout));
             Assert.Equal(42, notification.Id);
@@ -138,13 +142,12 @@ namespace Fta.Core.Tests
         public void CopyJobProcessor_WithCancelledToken_CopiesAndSendsNothing()
         {
             var root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-            var destination = Path.Combine(root, "out");
             var sender = new RecordingSender();
-            var processor = new CopyJobProcessor(CopyJob(5, Path.Combine(root, "in"), destination, "a.txt"), new JobNotificationManager(sender));
+            var processor = new CopyJobProcessor(CopyJob(5, root, "a.txt"), new JobNotificationManager(sender));
 
             processor.Process(new CancellationToken(true));
 
-            Assert.Empty(Directory.GetFiles(destination));
+            Assert.Empty(Directory.GetFiles(Path.Combine(root, "out")));
             Assert.Empty(sender.Sent);
             Directory.Delete(root, true);
         }
