@@ -64,8 +64,8 @@ namespace Fta.Core
         }
 
         /// <summary>
-        /// Case-insensitive prefix match with no separator check, so root C:\Media also matches
-        /// C:\MediaOld\a.txt.
+        /// Case-insensitive prefix match that must end at a folder separator, so root C:\Media
+        /// does not match C:\MediaOld\a.txt.
         /// </summary>
         public static bool IsSubFolder(string testFolders, string rootFolders)
         {
@@ -73,7 +73,9 @@ namespace Fta.Core
             {
                 return false;
             }
-            return testFolders.StartsWith(rootFolders, StringComparison.OrdinalIgnoreCase);
+            return testFolders.StartsWith(rootFolders, StringComparison.OrdinalIgnoreCase)
+                && (testFolders.Length == rootFolders.Length || rootFolders.EndsWith('/') || rootFolders.EndsWith('\\')
+                    || testFolders[rootFolders.Length] == '/' || testFolders[rootFolders.Length] == '\\');
         }
 
         /// <summary>
