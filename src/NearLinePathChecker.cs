@@ -24,14 +24,14 @@ namespace Fta.Core
                 var section = (Hashtable)ConfigurationManager.GetSection("NearLines");
                 if (section != null && section.Count > 0)
                 {
-                    var sections = new string[section.Count];
+                    var nearLinePaths = new string[section.Count];
                     int index = 0;
                     foreach (DictionaryEntry pair in section)
                     {
-                        sections[index] = (string)pair.Value;
+                        nearLinePaths[index] = (string)pair.Value;
                         index++;
                     }
-                    return sections;
+                    return nearLinePaths;
                 }
             }
             catch (ConfigurationException)
